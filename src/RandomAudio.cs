@@ -1,0 +1,21 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+public class RandomAudio : MonoBehaviour
+{
+    public AudioSource source;
+
+    public bool onEnable = false;
+    
+    public List<AudioClip> clips;
+
+    private void OnEnable()
+    {
+        Trigger();
+    }
+
+    public void Trigger ()
+    {
+        source.PlayOneShot(clips[Random.Range(0, clips.Count)]);
+    }
+}
