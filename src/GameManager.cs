@@ -140,13 +140,16 @@ public class GameManager : MonoBehaviour
         lossDisplay.gameObject.SetActive(true);
 
         currentLives--;
-
+        UpdateLifeDisplay();
 
         LoadNextGame();
     }
 
     private void UpdateLifeDisplay()
     {
+        life1.SetActive(currentLives >= 1);
+        life2.SetActive(currentLives >= 2);
+        life3.SetActive(currentLives >= 3);
     }
 
     private void LoadNextGame()
