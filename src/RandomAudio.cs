@@ -11,7 +11,8 @@ public class RandomAudio : MonoBehaviour
 
     private void OnEnable()
     {
-        Trigger();
+        if (onEnable)
+            Trigger();
     }
 
     public void Trigger ()
