@@ -142,7 +142,11 @@ public class GameManager : MonoBehaviour
         currentLives--;
         UpdateLifeDisplay();
 
-        LoadNextGame();
+        //out of lives ends the run, no next game
+        if (currentLives > 0)
+        {
+            LoadNextGame();
+        }
     }
 
     private void UpdateLifeDisplay()

@@ -61,6 +61,12 @@ public class SessionTests
         Assert.Equal("game BefriendGame | score 0 | lives 2 | controls none | badge loss", Program.Status());
         Program.Command("wait 9.5");
         Has("lives 1 | controls none | badge loss");
+        // the last life lost ends the run: no next game loads
+        Program.Command("wait 9.5");
+        var last = Program.shown;
+        Program.Command("wait 15");
+        Assert.Same(last, Program.shown);
+        Has("lives 0 | controls none | badge loss");
     }
 
     [Fact]
