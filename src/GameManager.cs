@@ -37,7 +37,7 @@ public class GameManager : MonoBehaviour
 
     private List<int> levelOrder;
 
-    private bool gameLock; //true if the game is transitioning to next cutscene, blocks player input
+    public bool gameLock; //true if the game is transitioning to next cutscene, blocks player input
     private bool gameLoaded; //cannot unload a game thats not loaded
 
     //symbols

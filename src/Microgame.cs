@@ -10,7 +10,8 @@ public abstract class Microgame : MonoBehaviour
 
     public void Win()
     {
-        if(finished)
+        //the manager blocks input while transitioning, the game plays on
+        if(finished || (GameManager.singleton && GameManager.singleton.gameLock))
         {
             return;
         }
@@ -26,7 +27,7 @@ public abstract class Microgame : MonoBehaviour
 
     public void Lose()
     {
-        if (finished)
+        if (finished || (GameManager.singleton && GameManager.singleton.gameLock))
         {
             return;
         }

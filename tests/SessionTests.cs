@@ -127,8 +127,9 @@ public class SessionTests
         {
             Program.Command("Space");
         }
-        Program.Command("wait 6");
-        Assert.Equal("game Baseball | score 0 | lives 3 | controls space | badge none", Program.Status());
+        Has("score 0 | lives 3 | controls space | badge none");
+        Program.Command("wait 1");
+        Assert.Equal("game Baseball | score 1 | lives 3 | controls space | badge win", Program.Status());
         Host.Reset();
         var game = Play<Baseball>();
         int finishes = 0;
