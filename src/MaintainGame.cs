@@ -78,7 +78,7 @@ public class MaintainGame : Microgame
 
     public void CalculateNailPosition()
     {
-        float factor = (float)currentHits / (float)HitsNeeded; //make sure we're in float land
+        float factor = (float)currentHits / HitsNeeded; //make sure we're in float land
         Nail.position = Vector3.Lerp(NailUpPosition.position, NailDownPosition.position, factor);
     }
 
