@@ -56,7 +56,7 @@ public class CellPhoneGame : Microgame
         //input check
         if(Input.GetMouseButtonDown(0))
         {
-            RaycastHit hit = new RaycastHit();
+            RaycastHit hit;
             if(Physics.Raycast(Camera.main.ScreenPointToRay(Input.mousePosition), out hit, 1000))
             {
                 if(hit.collider.gameObject.name == "homeButton")
