@@ -229,14 +229,14 @@ public class GameManager : MonoBehaviour
             GenerateLevelOrder();
         }
 
-        int out_index = levelOrder[0];
+        int gameIndex = levelOrder[0];
 
         levelOrder.RemoveAt(0);
 
         //control UI change
-        ShowControls(out_index);
+        ShowControls(gameIndex);
 
-        return out_index;
+        return gameIndex;
     }
 
     private void LoadGame (int i)
